@@ -2,6 +2,20 @@ using UnityEngine;
 
 public partial class bermaScript : MonoBehaviour {
 
+	public float rotationPOwer;
+	public float power;
+	public float sheitLerpTime;
+	public bool jump;
+
+	Rigidbody rb;
+	Transform centerOfRotation;
+	float lastVelocity;
+	float acceleration;
+	Vector3 distanceDelta;
+	Vector3 lastDirection;
+	Vector3 perpForce;
+	float sheitValue;
+
 	void Awake()
 	{
 		rb = GetComponent<Rigidbody>();

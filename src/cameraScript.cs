@@ -2,6 +2,9 @@ using UnityEngine;
 
 public partial class cameraScript : MonoBehaviour {
 
+	public Transform objectToFollow;
+	Vector3 offset;
+
 	void Awake()
 	{
 		// Frame rate is capped at 50 for the whole app, not just this camera.

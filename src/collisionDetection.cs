@@ -2,6 +2,8 @@ using UnityEngine;
 
 public partial class collisionDetection : MonoBehaviour {
 
+	public wateverScript wut;
+
 	// Use this for initialization
 	void Start () {
 	

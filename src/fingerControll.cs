@@ -2,6 +2,10 @@ using UnityEngine;
 
 public partial class fingerControll : MonoBehaviour {
 
+	public joystickScript shitty;
+	GameObject finger;
+	float timer;
+
 	// Use this for initialization
 	void Start () 
 	{

@@ -1,6 +1,8 @@
 using UnityEngine;
 
 public partial class followingHummer : MonoBehaviour {
+
+	public Transform hummer;
 	
 	// Use this for initialization
 	void Start () {

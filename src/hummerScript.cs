@@ -3,6 +3,24 @@ using UnityStandardAssets.CrossPlatformInput;
 
 public partial class hummerScript : MonoBehaviour {
 
+	public bermaScript bScript;
+	public Transform centerOfRotation;
+	public float rate;
+	public float power;
+	public float rotationSpeed;
+	public float minDistanceRange;
+	public float collisionDrag;
+
+	Rigidbody rb;
+	float normalDrag;
+	int numberOfColliders;
+	bool collisionStayIsCalled;
+	bool isInCollision;
+	Transform firstChild, secondChild, thirdChild, fourthChild, fifthChild, sixthChild;
+	Vector3 directionToGo;
+	Vector3 joyStickPosition;
+	Vector3 perpVector;
+
 	// Use this for initialization
 	void Start () 
 	{

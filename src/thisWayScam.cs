@@ -2,6 +2,9 @@ using UnityEngine;
 
 public partial class thisWayScam : MonoBehaviour {
 
+	GameObject thisWay;
+	GameObject sorry;
+
 	// Use this for initialization
 	void Start () {
 		// Child 1 holds the sign shown first, child 2 the one swapped in on entry.
