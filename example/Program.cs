@@ -1,9 +1,7 @@
-// The host's part, which Unity plays for these scripts: builds the menu (level 0) and a level
-// (level 1) in code, runs the frames and a plain physics step, and feeds the joystick from
-// standard input, one command a line.
+// The host's part, which Unity plays: builds the menu (level 0) and level 1 in code, runs the
+// frames and a plain physics step, and feeds the joystick from standard input.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
 
@@ -17,13 +15,8 @@ public static class Host
 
 	public static void Main()
 	{
-		Run(Console.In);
-	}
-
-	public static void Run(TextReader input)
-	{
 		Load(0);
-		for (string line; (line = input.ReadLine()) != null; Print())
+		for (string line; (line = Console.ReadLine()) != null; Print())
 			Command(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
 		Load(0);
 		Print();
@@ -86,7 +79,7 @@ public static class Host
 				continue;
 			var t = o.transform;
 			rb.velocity = rb.velocity / (1 + rb.drag * Time.deltaTime);
-			t.position = t.position + rb.velocity * Time.deltaTime;
+			t.position += rb.velocity * Time.deltaTime;
 			t.rotation = Quaternion.Euler(0, 0, rb.angularVelocity.z * Time.deltaTime * 180 / (float)Math.PI) * t.rotation;
 			if (t.position.y <= 0)
 			{
@@ -115,45 +108,45 @@ public static class Host
 		}
 	}
 
-	static GameObject Make(string name, float x, float y, GameObject parent = null, bool shown = true)
+	static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0)
 	{
 		var o = new GameObject(name);
-		o.transform.position = new Vector3(x, y, 0);
 		o.transform.SetParent(parent?.transform);
-		o.SetActive(shown);
+		o.transform.localPosition = new Vector3(x, y, 0);
 		objects.Add(o);
 		return o;
+	}
+
+	static void Children(GameObject parent, params string[] names)
+	{
+		foreach (var name in names)
+			Make(name, parent);
 	}
 
 	// A canvas whose children 5, 6 and 7 are the badge and the two pop-ups.
 	static void Menu()
 	{
-		var canvas = Make("canvas", 0, 0);
+		var canvas = Make("canvas");
 		canvas.AddComponent<canvasScript>();
-		Make("title", 0, 0, canvas);
-		var levels = Make("levels", 0, 0, canvas);
-		Make("level 1", 0, 0, levels);
-		Make("loading", 0, 0, levels, false);
-		Make("rate us", 0, 0, canvas);
-		Make("about", 0, 0, canvas);
-		Make("more", 0, 0, canvas);
-		Make("achieved", 0, 0, canvas);
-		Make("first pop-up", 0, 0, canvas);
-		Make("second pop-up", 0, 0, canvas, false);
+		Make("title", canvas);
+		var levels = Make("levels", canvas);
+		Make("level 1", levels);
+		Make("loading", levels).SetActive(false);
+		Children(canvas, "rate us", "info", "image", "achieved", "first pop-up");
+		Make("second pop-up", canvas).SetActive(false);
 	}
 
 	static void Level()
 	{
-		body = Make("body", 0, 1);
-		var bodyRb = body.AddComponent<Rigidbody>();
-		bodyRb.drag = 1;
+		body = Make("body", null, 0, 1);
+		body.AddComponent<Rigidbody>().drag = 1;
 		var berma = body.AddComponent<bermaScript>();
 		berma.rotationPOwer = 2;
 		berma.power = 30;
 		berma.sheitLerpTime = 5;
-		var pivot = Make("pivot", 0, 1, body);
+		var pivot = Make("pivot", body);
 
-		var hammer = Make("hammer", -1, 1);
+		var hammer = Make("hammer", null, -1, 1);
 		hammer.AddComponent<Rigidbody>().drag = 5;
 		var hummer = hammer.AddComponent<hummerScript>();
 		hummer.bScript = berma;
@@ -163,35 +156,29 @@ public static class Host
 		hummer.rotationSpeed = 5;
 		hummer.minDistanceRange = 0.5f;
 		hummer.collisionDrag = 8;
-		Make("head", -1, 1, hammer);
-		Make("handle", -1, 1, hammer);
-		float[] poses = { 30, -30, 90, -90 };
-		foreach (var angle in poses)
-			Make("pose", -1, 1, hammer).transform.rotation = Quaternion.Euler(0, 0, angle);
+		// The head and the handle, then the poses that they ease toward.
+		foreach (var angle in new float[] { 0, 0, 30, -30, 90, -90 })
+			Make("head", hammer).transform.localRotation = Quaternion.Euler(0, 0, angle);
 
-		Make("follower", -1, 1).AddComponent<followingHummer>().hummer = hammer.transform;
-		var camera = Make("camera", 0, 1);
+		Make("follower").AddComponent<followingHummer>().hummer = hammer.transform;
+		var camera = Make("camera");
 		camera.transform.position = new Vector3(0, 1, -10);
 		camera.AddComponent<cameraScript>().objectToFollow = body.transform;
 
-		var canvas = Make("canvas", 0, 0);
-		var finger = canvas.AddComponent<fingerControll>();
-		Make("jump", 0, 0, canvas);
-		Make("restart", 0, 0, canvas);
-		finger.shitty = Make("joystick", 0, 0, canvas).AddComponent<joystickScript>();
-		Make("finger", 0, 0, canvas.transform.GetChild(2).gameObject);
+		var canvas = Make("canvas");
+		Children(canvas, "jump", "restart");
+		var joystick = Make("joystick", canvas);
+		canvas.AddComponent<fingerControll>().shitty = joystick.AddComponent<joystickScript>();
+		Make("finger", joystick);
 
-		var sign = Make("sign", 2, 0);
+		var sign = Make("sign", null, 2);
 		sign.AddComponent<thisWayScam>();
-		Make("post", 2, 0, sign);
-		Make("this way", 2, 0, sign);
-		Make("sorry", 2, 0, sign);
+		Children(sign, "post", "this way", "sorry");
 
-		var finishCanvas = Make("finish canvas", 0, 0);
-		var whatever = finishCanvas.AddComponent<wateverScript>();
-		Make("pop-up", 0, 0, finishCanvas, false);
-		var finish = Make("finish", 4, 0);
-		finish.AddComponent<collisionDetection>().wut = whatever;
+		var popUpCanvas = Make("pop-up canvas");
+		Make("pop-up", popUpCanvas).SetActive(false);
+		var finish = Make("finish", null, 4);
+		finish.AddComponent<collisionDetection>().wut = popUpCanvas.AddComponent<wateverScript>();
 		triggers.Add(sign);
 		triggers.Add(finish);
 	}

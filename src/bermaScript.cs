@@ -2,19 +2,13 @@ using UnityEngine;
 
 public partial class bermaScript : MonoBehaviour {
 
-	public float rotationPOwer;
-	public float power;
-	public float sheitLerpTime;
+	public float rotationPOwer, power, sheitLerpTime;
 	public bool jump;
 
 	Rigidbody rb;
 	Transform centerOfRotation;
-	float lastVelocity;
-	float acceleration;
-	Vector3 distanceDelta;
-	Vector3 lastDirection;
-	Vector3 perpForce;
-	float sheitValue;
+	float lastVelocity, acceleration, sheitValue;
+	Vector3 distanceDelta, lastDirection, perpForce;
 
 	void Awake()
 	{

@@ -5,11 +5,7 @@ public partial class hummerScript : MonoBehaviour {
 
 	public bermaScript bScript;
 	public Transform centerOfRotation;
-	public float rate;
-	public float power;
-	public float rotationSpeed;
-	public float minDistanceRange;
-	public float collisionDrag;
+	public float rate, power, rotationSpeed, minDistanceRange, collisionDrag;
 
 	Rigidbody rb;
 	float normalDrag;
@@ -17,9 +13,7 @@ public partial class hummerScript : MonoBehaviour {
 	bool collisionStayIsCalled;
 	bool isInCollision;
 	Transform firstChild, secondChild, thirdChild, fourthChild, fifthChild, sixthChild;
-	Vector3 directionToGo;
-	Vector3 joyStickPosition;
-	Vector3 perpVector;
+	Vector3 directionToGo, joyStickPosition, perpVector;
 
 	// Use this for initialization
 	void Start () 

@@ -14,7 +14,7 @@ namespace UnityEngine
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-		public static Vector3 zero => new Vector3(0, 0, 0);
+		public static Vector3 zero => default;
 		public static Vector3 up => new Vector3(0, 1, 0);
 		public static Vector3 down => new Vector3(0, -1, 0);
 		public float magnitude => (float)Math.Sqrt(Dot(this, this));
@@ -30,18 +30,9 @@ namespace UnityEngine
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static Vector3 ClampMagnitude(Vector3 v, float max) => v.magnitude > max ? v.normalized * max : v;
 
-		public static Vector3 Project(Vector3 v, Vector3 onNormal)
-		{
-			float square = Dot(onNormal, onNormal);
-			return square < 1e-15f ? zero : onNormal * (Dot(v, onNormal) / square);
-		}
+		public static Vector3 Project(Vector3 v, Vector3 onNormal) => Dot(onNormal, onNormal) < 1e-15f ? zero : onNormal * (Dot(v, onNormal) / Dot(onNormal, onNormal));
 
-		// In degrees, from 0 to 180.
-		public static float Angle(Vector3 from, Vector3 to)
-		{
-			float lengths = from.magnitude * to.magnitude;
-			return lengths < 1e-15f ? 0 : (float)(Math.Acos(Math.Clamp(Dot(from, to) / lengths, -1, 1)) * 180 / Math.PI);
-		}
+		public static float Angle(Vector3 a, Vector3 b) => a.magnitude * b.magnitude < 1e-15f ? 0 : (float)(Math.Acos(Math.Clamp(Dot(a.normalized, b.normalized), -1, 1)) * 180 / Math.PI);
 
 		internal N.Vector3 Numerics => new N.Vector3(x, y, z);
 
@@ -80,7 +71,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		// The engine's fixed step; the host runs one step a frame.
+		// The engine's fixed step, one a frame.
 		public static float deltaTime => 0.02f;
 	}
 
@@ -96,7 +87,6 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
 	}
 
-	// Kept in memory for as long as the process runs.
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, int> values = new Dictionary<string, int>();
@@ -131,7 +121,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-		// Calls the method of that name, public or private, on each component that has it.
+		// Calls each component's method of that name, private or not.
 		public void SendMessage(string methodName, object value = null)
 		{
 			foreach (var component in components.ToArray())
@@ -188,16 +178,12 @@ namespace UnityEngine
 
 		public Transform GetChild(int index) => children[index];
 
-		// Keeps the world position and rotation, as Unity does.
+		// Keeps the local position and rotation.
 		public void SetParent(Transform newParent)
 		{
-			var keptPosition = position;
-			var keptRotation = rotation;
 			parent?.children.Remove(this);
 			parent = newParent;
 			newParent?.children.Add(this);
-			position = keptPosition;
-			rotation = keptRotation;
 		}
 
 		// Turns the z axis toward the target, the y axis as near worldUp as it can be.
@@ -218,11 +204,7 @@ namespace UnityEngine
 		public Vector3 velocity, angularVelocity;
 		public float drag;
 
-		public Quaternion rotation
-		{
-			get => transform.rotation;
-			set => transform.rotation = value;
-		}
+		public Quaternion rotation { set => transform.rotation = value; }
 
 		// Mass and inertia 1: the value times the step goes into the velocity.
 		public void AddForce(Vector3 force) { velocity += force * Time.deltaTime; }

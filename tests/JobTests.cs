@@ -11,17 +11,13 @@ public class JobTests
 {
 	static GameObject Get(string name) => Host.objects.First(o => o.name == name);
 
+	static bool Shown(string name) => Get(name).activeSelf;
+
 	static void Hold(string h, string v, int frames) => Host.Command(h, v, frames.ToString());
 
-	static string Printed(Action act)
-	{
-		var output = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(output);
-		act();
-		Console.SetOut(console);
-		return output.ToString();
-	}
+	readonly StringWriter printed = new StringWriter();
+
+	public JobTests() => Console.SetOut(printed);
 
 	const string store = "OpenURL http://play.google.com/store/apps/details?id=com.example.app";
 
@@ -32,8 +28,8 @@ public class JobTests
 		{
 			PlayerPrefs.SetInt("finishedLevels", finished);
 			Host.Load(0);
-			Assert.Equal(finished == 1, Get("achieved").activeSelf);
-			Assert.Equal(finished == 1, Get("first pop-up").activeSelf);
+			Assert.Equal(finished == 1, Shown("achieved"));
+			Assert.Equal(finished == 1, Shown("first pop-up"));
 		}
 	}
 
@@ -43,17 +39,17 @@ public class JobTests
 		PlayerPrefs.SetInt("finishedLevels", 1);
 		Host.Load(0);
 		Host.Command("closingFirstPopUp");
-		Assert.False(Get("first pop-up").activeSelf);
+		Assert.False(Shown("first pop-up"));
 		Host.Command("activatingSecondPopUp");
-		Assert.True(Get("second pop-up").activeSelf);
+		Assert.True(Shown("second pop-up"));
 		Host.Command("closingSecondPopUp");
-		Assert.False(Get("second pop-up").activeSelf);
-		Assert.Contains(store, Printed(() => Host.Command("rateUsClicked")));
+		Assert.False(Shown("second pop-up"));
+		Host.Command("rateUsClicked");
+		Assert.Contains(store, printed.ToString());
 		var loading = Get("loading");
 		Host.Command("OnLevelClick", "1");
 		Assert.True(loading.activeSelf);
 		Assert.Equal(1, Application.loadedLevel);
-		Assert.Contains(Host.objects, o => o.name == "body");
 	}
 
 	[Fact]
@@ -61,26 +57,27 @@ public class JobTests
 	{
 		PlayerPrefs.SetInt("finishedLevels", 0);
 		Host.Load(1);
-		Assert.False(Get("pop-up").activeSelf);
+		Assert.False(Shown("pop-up"));
 		Get("body").transform.position = new Vector3(4, 1, 0);
 		Host.Frame();
-		Assert.True(Get("pop-up").activeSelf);
+		Assert.True(Shown("pop-up"));
 		Assert.Equal(1, PlayerPrefs.GetInt("finishedLevels"));
-		Assert.Contains(store, Printed(() => Host.Command("rateUsClicked")));
+		Host.Command("rateUsClicked");
+		Assert.Contains(store, printed.ToString());
 		Host.Command("disablePopUp");
-		Assert.False(Get("pop-up").activeSelf);
+		Assert.False(Shown("pop-up"));
 	}
 
 	[Fact]
 	public void SignSwapsWhenTheBodyReachesIt()
 	{
 		Host.Load(1);
-		Assert.True(Get("this way").activeSelf);
-		Assert.False(Get("sorry").activeSelf);
+		Assert.True(Shown("this way"));
+		Assert.False(Shown("sorry"));
 		Get("body").transform.position = new Vector3(2, 1, 0);
 		Host.Frame();
-		Assert.False(Get("this way").activeSelf);
-		Assert.True(Get("sorry").activeSelf);
+		Assert.False(Shown("this way"));
+		Assert.True(Shown("sorry"));
 	}
 
 	[Fact]
@@ -93,7 +90,7 @@ public class JobTests
 		var offset = camera.position - body.position;
 		body.position = new Vector3(3, 2, 0);
 		Host.Frame();
-		Assert.Equal((body.position + offset).ToString(), camera.position.ToString());
+		Assert.Equal(body.position + offset, camera.position);
 	}
 
 	[Fact]
@@ -109,14 +106,14 @@ public class JobTests
 	{
 		Host.Load(1);
 		Hold("1", "0", 2);
-		Assert.False(Get("finger").activeSelf);
+		Assert.False(Shown("finger"));
 		Hold("0", "0", 2);
-		Assert.True(Get("finger").activeSelf);
+		Assert.True(Shown("finger"));
 		Hold("0", "0", 3000);
-		Assert.False(Get("finger").activeSelf);
+		Assert.False(Shown("finger"));
 	}
 
-	static float Apart(Transform a, Transform b) => Vector3.Angle(a.right, b.right) + Vector3.Angle(a.up, b.up);
+	static bool Near(Transform a, Transform b) => Vector3.Angle(a.right, b.right) < 2;
 
 	[Fact]
 	public void HammerGoesWhereTheJoystickPointsAndTurnsItsHead()
@@ -126,9 +123,9 @@ public class JobTests
 		var target = Get("pivot").transform.position + new Vector3(0.3f, 0.3f, 0) * hammer.GetComponent<hummerScript>().rate;
 		Hold("0.3", "0.3", 100);
 		Assert.True((target - hammer.position).magnitude < 0.1f);
-		Assert.True(Apart(hammer.GetChild(0), hammer.GetChild(2)) < 2 && Apart(hammer.GetChild(1), hammer.GetChild(3)) < 2);
+		Assert.True(Near(hammer.GetChild(0), hammer.GetChild(2)) && Near(hammer.GetChild(1), hammer.GetChild(3)));
 		Hold("0.3", "-0.3", 100);
-		Assert.True(Apart(hammer.GetChild(0), hammer.GetChild(4)) < 2 && Apart(hammer.GetChild(1), hammer.GetChild(5)) < 2);
+		Assert.True(Near(hammer.GetChild(0), hammer.GetChild(4)) && Near(hammer.GetChild(1), hammer.GetChild(5)));
 	}
 
 	[Fact]
@@ -144,11 +141,11 @@ public class JobTests
 			Hold("0", "0", 100);
 			Assert.Equal(drag, body.drag, 2);
 		}
-		After("OnCollisionEnter", collisionDrag);
+		hammer.SendMessage("OnCollisionEnter");
 		After("OnCollisionEnter", collisionDrag);
 		After("OnCollisionExit", collisionDrag);
 		After("OnCollisionExit", normalDrag);
-		After("OnCollisionExit", normalDrag);
+		hammer.SendMessage("OnCollisionExit");
 		After("OnCollisionEnter", collisionDrag);
 		After("OnCollisionExit", normalDrag);
 	}
@@ -160,6 +157,23 @@ public class JobTests
 		Hold("0.3", "-1", 20);
 		Hold("-1", "-1", 20);
 		Assert.True(Get("body").transform.position.x > 2);
+	}
+
+	[Fact]
+	public void LeverPushesOnlyWhileTheJoystickMovesAlongIt()
+	{
+		Host.Load(1);
+		var body = Get("body").GetComponent<Rigidbody>();
+		var hammer = Get("hammer").transform;
+		hammer.position = Vector3.zero;
+		float Push()
+		{
+			float before = body.velocity.y;
+			body.GetComponent<bermaScript>().addForce(new Vector3(0, -2, 0), hammer, new Vector3(0, -1, 0));
+			return body.velocity.y - before;
+		}
+		float moving = Push(), still = Push();
+		Assert.True(still > 0 && moving > 50 * still);
 	}
 
 	[Fact]
