@@ -7,7 +7,7 @@ public partial class bermaScript : MonoBehaviour {
 
 	Rigidbody rb;
 	Transform centerOfRotation;
-	float lastVelocity, acceleration, sheitValue;
+	float lastVelocity, acceleration, targetDrag;
 	Vector3 distanceDelta, lastDirection, perpForce;
 
 	void Awake()
@@ -47,7 +47,7 @@ public partial class bermaScript : MonoBehaviour {
 	{
 		// Drag eases toward the value set through setDrag rather than jumping, so a new drag takes
 		// several frames to settle.
-		rb.drag = Mathf.Lerp (rb.drag, sheitValue, sheitLerpTime * Time.deltaTime);
+		rb.drag = Mathf.Lerp (rb.drag, targetDrag, sheitLerpTime * Time.deltaTime);
 
 		// Tilt between 20 and 280 degrees snaps to 20; the else branch only runs for angles at or
 		// under 20 or at or above 280.
@@ -86,7 +86,7 @@ public partial class bermaScript : MonoBehaviour {
 			}
 			else
 			{	
-				setDrag(sheitValue);
+				setDrag(targetDrag);
 			}
 		}
 		// Offset is clamped to length 3 so a far hammer cannot give an unbounded push.
@@ -97,7 +97,7 @@ public partial class bermaScript : MonoBehaviour {
 
 	public void setDrag(float value)
 		{
-			sheitValue = value;
+			targetDrag = value;
 		}
 	public float getDrag()
 		{
