@@ -15,7 +15,7 @@ public partial class bermaScript : MonoBehaviour {
 		rb = GetComponent<Rigidbody>();
 		// Assumes child 0 is the pivot; reordering children changes every force and angle computed
 		// against it.
-		centerOfRotation = transform.GetChild (0).GetComponent<Transform>();
+		centerOfRotation = transform.GetChild (0);
 	}
 
 	// Use this for initialization
@@ -92,7 +92,7 @@ public partial class bermaScript : MonoBehaviour {
 		// Offset is clamped to length 3 so a far hammer cannot give an unbounded push.
 		rb.AddForce(Vector3.Project(Vector3.ClampMagnitude(hummer.position - direction, 3)*power*1.5f, perpForce.normalized));
 		if(Vector3.Angle(hummer.position - centerOfRotation.position, hummer.position - direction) >140 ||Vector3.Angle(hummer.position - centerOfRotation.position, hummer.position - direction) < 30 )
-			rb.AddForce(Vector3.ClampMagnitude(hummer.position - direction, 3)*power*1);
+			rb.AddForce(Vector3.ClampMagnitude(hummer.position - direction, 3)*power);
 	}
 
 	public void setDrag(float value)
