@@ -7,7 +7,7 @@ using Xunit;
 // The scene, PlayerPrefs and the axes are shared.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
 	static GameObject Get(string name) => Host.objects.First(o => o.name == name);
 
@@ -17,7 +17,7 @@ public class JobTests
 
 	readonly StringWriter printed = new StringWriter();
 
-	public JobTests() => Console.SetOut(printed);
+	public GameTests() => Console.SetOut(printed);
 
 	const string store = "OpenURL http://play.google.com/store/apps/details?id=com.example.app";
 
